@@ -78,7 +78,7 @@ public static class Scenes
         Col(body, 1.5f);
         Col(body, 1.5f, true);
         Obj("Motor", car.transform).AddComponent<GasMotor>().canBoost = id % 2 == 0;
-        Col(Obj("Door", car.transform, -1.5f, tag: "CDoor"), 1.5f, true);
+        Col(Obj("Door", car.transform, -1.5f, tag: "CDoor"), 2, true);
         return car;
     }
 

@@ -30,7 +30,7 @@ public abstract class GameTest : IDisposable
     {
         Menu();
         Program.Execute("click MenuUI Play");
-        Program.Wait(2.1f);
+        Program.Wait(2.5f);
     }
 
     protected static void Run(string commands)
