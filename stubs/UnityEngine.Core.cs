@@ -272,6 +272,7 @@ namespace UnityEngine
                 if (copy is GameObject g) objects.Add(g);
                 if (copy is Behaviour b) b.awoken = b.started = false;
                 if (copy is Renderer r) r.visible = false;
+                if (copy is Animator a) a.values = new Dictionary<string, object>(a.values);
             }
             if (position.HasValue)
             {

@@ -120,7 +120,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        internal Dictionary<string, object> values = new Dictionary<string, object>();
         public IReadOnlyDictionary<string, object> parameters => values;
         T Get<T>(string name) => values.TryGetValue(name, out object v) ? (T)v : default;
         public void SetBool(string name, bool value) => values[name] = value;
