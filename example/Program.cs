@@ -43,7 +43,7 @@ public static class Program
             {
                 case "wait": Wait(F(w[1])); break;
                 case "key": Input.keysDown.Add(Enum.Parse<KeyCode>(w[1])); break;
-                case "axis": Input.axes[w[1]] = F(w[2]); break;
+                case "axis": Input.axes[string.Join(" ", w[1..^1])] = F(w[^1]); break;
                 case "touch": Input.touchList.Add(new Touch { position = new Vector2(F(w[1]), F(w[2])), deltaPosition = new Vector2(F(w[3]), F(w[4])), phase = TouchPhase.Moved }); break;
                 case "click": Click(w[1], w[2], w.Skip(3).ToArray()); break;
                 case "toggle": Toggle t = Host.Find(w[1]).GetComponent<Toggle>(); t.isOn = !t.isOn; break;

@@ -233,6 +233,7 @@ public static class Scenes
         ai.man = Person("Man", false);
         ai.popo = Person("Police", true);
         ai.manCount = 4;
+        ai.aiCarDist = 200;
         ai.manTargets = new[] { Obj("Walk1", x: -15, z: 25), Obj("Walk2", x: 15, z: 25), Obj("Walk3", x: -15, z: -25), Obj("Walk4", x: 15, z: -25) }.Select(g => g.transform).ToArray();
         ai.carTargets = new[] { Obj("CarNav1", x: -60, z: -30), Obj("CarNav2", x: -30, z: -30), Obj("CarNav3", x: -30, z: -60) }.Select(g => g.transform).ToArray();
         foreach (Transform t in ai.carTargets)
