@@ -108,7 +108,14 @@ public class WorldTests : GameTest
     public void FarPeopleAndCarsAreOffAndInteriorsShrinkTheRange()
     {
         Play();
-        GameObject man = Man(0).gameObject, car = Find("TrafficCar");
+        GameObject man = Man(0).gameObject, car = Find("TrafficCar"), parked = Find("ParkedCar");
+        Assert.True(parked.activeSelf);
+        FxManager.Instance.look.SetYaw(180);
+        Wait(1);
+        Assert.False(parked.activeSelf);
+        FxManager.Instance.look.SetYaw(0);
+        Wait(1);
+        Assert.True(parked.activeSelf);
         man.transform.position = new Vector3(0, 0, 200);
         Wait(1.3f);
         Assert.True(!man.activeSelf && car.activeSelf);
