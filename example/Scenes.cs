@@ -245,7 +245,7 @@ public static class Scenes
         Car_AI carAi = traffic.AddComponent<Car_AI>();
         traffic.AddComponent<NavMeshAgent>().speed = 10;
         Col(traffic, 1);
-        carAi.wheels = Pieces(traffic.transform, "WheelFL", "WheelFR", "WheelRL", "WheelRR").Select(w => { w.SetActive(true); return w.transform; }).ToArray();
+        carAi.wheels = new[] { "WheelFL", "WheelFR", "WheelRL", "WheelRR" }.Select(n => Obj(n, traffic.transform).transform).ToArray();
         ai.aiCars = new System.Collections.Generic.List<Transform> { traffic.transform };
         GameObject idle = Object.Instantiate(ai.man, new Vector3(8, 0, 20), Quaternion.identity);
         idle.name = "IdleMan";
